@@ -46,10 +46,10 @@ public class PathNodeController : MonoBehaviour
         switch (Behavior)
         {
             case PathNodeBehaviorEnum.Slerp:
-                break;
             case PathNodeBehaviorEnum.SlerpAndLook:
                 obj.transform.position = Vector3.Slerp(obj.transform.position, this.transform.position, SlerpSpeed);
-                obj.transform.LookAt(lookObject);
+                if (Behavior == PathNodeBehaviorEnum.SlerpAndLook)
+                    obj.transform.LookAt(lookObject);
 
                 var distance = Vector3.Distance(obj.transform.position, this.transform.position);
                 if(distance < 0.3f)

@@ -1,0 +1,8 @@
+namespace Assets.Code
+{
+    public enum GameMode
+    {
+        Auto,
+        Interactive
+    }
+}

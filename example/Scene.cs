@@ -171,7 +171,7 @@ namespace Example
             }
 
             var positions = Create(STATIC_MODE_POSITION, target, TARGET_POSITION);
-            var offsets = new[] { 0.4f, 1f, 1.6f, 2.4f };
+            var offsets = new[] { 0.5f, 1.5f, 2.5f, 3.5f };
             for (var index = 0; index < offsets.Length; index++)
             {
                 var point = Create(string.Format(SHOT_POSITION, index), positions, TARGET_POSITION + new Vector3(0f, 0f, offsets[index])).AddComponent<StaticGameModePointController>();

@@ -95,11 +95,8 @@ namespace Assets.Code
 
         public static void InitGame()
         {
-            CurrentScore = 0;
-            GameTime = GAME_DURATION;
-            _framesInSecond = 0;
+            ResetScoreAndTime();
             IsGameRunning = false;
-            ShowEndGameDialog = false;
             WaitingForTargetAcquisition = true;
             SetTargetsEnabled(true);
         }
@@ -107,11 +104,8 @@ namespace Assets.Code
         public static void StartGame(GameMode gameMode)
         {
             GameMode = gameMode;
-            CurrentScore = 0;
-            GameTime = GAME_DURATION;
-            _framesInSecond = 0;
+            ResetScoreAndTime();
             GameIsPaused = false;
-            ShowEndGameDialog = false;
             IsGameRunning = true;
         }
 
@@ -148,6 +142,14 @@ namespace Assets.Code
         #endregion
 
         #region Methods(Private)
+
+        private static void ResetScoreAndTime()
+        {
+            CurrentScore = 0;
+            GameTime = GAME_DURATION;
+            _framesInSecond = 0;
+            ShowEndGameDialog = false;
+        }
 
         private static void Toggle(Transform root, bool visible, bool withColliders)
         {

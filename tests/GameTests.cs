@@ -19,9 +19,20 @@ namespace Tests
 {
     public class GameTests
     {
+        #region Constants
+
         private const string FIRM_FLICK = "flick 320 900 320 300 10";
         private const string WEAK_FLICK = "flick 320 900 320 880 10";
+
+        #endregion
+
+        #region Fields
+
         private readonly StringWriter _output = new StringWriter();
+
+        #endregion
+
+        #region Methods(Public)
 
         public GameTests()
         {
@@ -236,6 +247,10 @@ namespace Tests
             Assert.Equal(0, Director.CurrentScore);
         }
 
+        #endregion
+
+        #region Methods(Private)
+
         private static void Run(params string[] commands)
         {
             foreach (var command in commands)
@@ -259,5 +274,7 @@ namespace Tests
             return Enumerable.Range(0, 4).Select(i => GameObject.Find(string.Format(Scene.SHOT_POSITION, i)))
                 .Where(p => Vector3.Distance(p.transform.position, Director.BaseObj.position) < 0.06f).Select(p => p.name).SingleOrDefault();
         }
+
+        #endregion
     }
 }

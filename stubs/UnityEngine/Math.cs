@@ -37,11 +37,6 @@ namespace UnityEngine
         {
             return new Vector2(a.x / d, a.y / d);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.0}, {1:0.0})", x, y);
-        }
     }
 
     public struct Vector3
@@ -233,11 +228,6 @@ namespace UnityEngine
 
             var sz = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
             return new Quaternion((f.x + r.z) / sz, (f.y + u.z) / sz, sz / 4, (r.y - u.x) / sz);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.000}, {1:0.000}, {2:0.000}, {3:0.000})", x, y, z, w);
         }
 
         internal Quaternion Normalized()

@@ -100,11 +100,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public bool activeSelf
-        {
-            get { return _activeSelf; }
-        }
-
         public bool activeInHierarchy
         {
             get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

@@ -28,6 +28,15 @@ namespace Example
 
         #endregion
 
+        #region Properties
+
+        private static TrackableBehaviour Target
+        {
+            get { return GameObject.Find(Scene.IMAGE_TARGET).GetComponent<TrackableBehaviour>(); }
+        }
+
+        #endregion
+
         #region Methods(Public)
 
         public static void Main(string[] args)
@@ -114,7 +123,7 @@ namespace Example
         {
             var navigation = DirectorBase.Navigation;
             UIButton button;
-            if (!navigation.CurrentPanel.Button.TryGetValue(name, out button) && !navigation.Button.TryGetValue(name, out button) || !button.IsShown)
+            if ((!navigation.CurrentPanel.Button.TryGetValue(name, out button) && !navigation.Button.TryGetValue(name, out button)) || !button.IsShown)
             {
                 Console.WriteLine("No visible button named " + name);
                 return;
@@ -143,7 +152,7 @@ namespace Example
 
         private static void Track(TrackableBehaviour.Status status, Vector3? position)
         {
-            var target = GameObject.Find(Scene.IMAGE_TARGET).GetComponent<TrackableBehaviour>();
+            var target = Target;
             if (position.HasValue && target.enabled)
             {
                 target.transform.position = position.Value;
@@ -169,7 +178,7 @@ namespace Example
         private static void Show()
         {
             var navigation = DirectorBase.Navigation;
-            var target = GameObject.Find(Scene.IMAGE_TARGET).GetComponent<TrackableBehaviour>();
+            var target = Target;
             Console.WriteLine("Panel: " + navigation.CurrentPanel.name);
             Console.WriteLine("Buttons: " + string.Join(", ", navigation.CurrentPanel.Button.Values.Concat(navigation.Button.Values).Where(b => b.IsShown).Select(b => b.name + " \"" + b.Text + "\"")));
             Console.WriteLine("Texts: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UIText>().Where(t => t.IsShown && !string.IsNullOrEmpty(t.Text)).Select(t => t.name + " \"" + t.Text + "\"")));

@@ -218,8 +218,15 @@ namespace Tests
         [Fact]
         public void ScoringRules()
         {
-            Run("tap btnPlayGame", "found 0 0 6", "click Interactive Mode", FIRM_FLICK, "wait 1.5");
+            Run("tap btnPlayGame", "found 0 0 6", "click Interactive Mode");
+            var shot = WaitingBall();
+            Run(FIRM_FLICK, "wait 1");
             Assert.Equal(3, Director.CurrentScore);
+            var next = WaitingBall();
+            shot.transform.position = new Vector3(0f, -100f, 0f);
+            Run("wait 0.1");
+            Assert.Equal("IT'S GOOD!", Board(Scene.SUCCESSFUL_POINT));
+            Assert.Same(next, WaitingBall());
 
             WaitingBall().transform.position = new Vector3(0f, -100f, 0f);
             Run("wait 0.1");

@@ -39,7 +39,7 @@ namespace Assets.Code.Controllers
         {
             if (transform.position.y < LOWEST_POINT_BEFORE_RESET)
             {
-                if (AwardNoPointsMethod != null)
+                if (AwardNoPointsMethod != null && !_hasTriggered)
                 {
                     AwardNoPointsMethod();
                 }

@@ -19,7 +19,7 @@ namespace Assets.Code.Controllers
         private const string DIALOG_END_GAME = "endGameDialog";
         private const string TRANSFORM_SCORE_BOARD_CONTAINER = "ScoreBoardContainer";
         private const string TRANSFORM_SCORE_BOARD = "ScoreBoard";
-        private const string TRANSORM_TIMER_BOARD = "TimerBoard";
+        private const string TRANSFORM_TIMER_BOARD = "TimerBoard";
         private const string TEXT_NODE = "TextNode";
         private const string BUTTON_AUTOMODE_START = "btnAutoStart";
         private const string BUTTON_INTERACTIVE_START = "btnInteractiveStart";
@@ -384,7 +384,7 @@ namespace Assets.Code.Controllers
             _textMeshYourScore = transform.Find(DIALOG_END_GAME).Find(TEXT_NODE).Find(TRANSFORM_YOUR_SCORE).GetComponent<TextMesh>();
 
             var scoreBoardContainer = Director.BaseObj.Find(TRANSFORM_SCORE_BOARD_CONTAINER);
-            _gameTimer = scoreBoardContainer.Find(TRANSORM_TIMER_BOARD).Find(TEXTMESH_GAME_TIMER).GetComponent<TextMesh>();
+            _gameTimer = scoreBoardContainer.Find(TRANSFORM_TIMER_BOARD).Find(TEXTMESH_GAME_TIMER).GetComponent<TextMesh>();
             _endGameDialog = transform.Find(DIALOG_END_GAME).GetComponent<UIPane>();
             _ballPlacement = transform.Find(TRANSFORM_BALL_PLACEMENT);
 

@@ -379,7 +379,7 @@ namespace Assets.Code.Controllers
 
         public void SetupBrandStadiumElements()
         {
-            _scoringArea = Director.BaseObj.Find(TRANSFORM_SCORING_AREA).transform;
+            _scoringArea = Director.BaseObj.Find(TRANSFORM_SCORING_AREA);
 
             _textMeshYourScore = transform.Find(DIALOG_END_GAME).Find(TEXT_NODE).Find(TRANSFORM_YOUR_SCORE).GetComponent<TextMesh>();
 
@@ -394,12 +394,11 @@ namespace Assets.Code.Controllers
 
             _failurePoint = scoreBoard.Find(TRANSFORM_FAILURE_POINT).GetComponent<TextMesh>();
 
-            var highScoreLabelContainer = scoreBoard.Find(TRANSFORM_HIGH_SCORE).transform;
             _newHighScore = GameObject.Find(TRANSFORM_NEW_HIGH_SCORE).transform.GetComponent<UIText>();
 
-            _textMeshCurrentScore = scoreBoard.Find(TRANSFORM_CURRENT_SCORE).transform.GetComponent<TextMesh>();
-            _textMeshHighScore = scoreBoard.Find(TRANSFORM_HIGH_SCORE).transform.GetComponent<TextMesh>();
-            _textMeshHighScore.text = string.Format(HIGH_SCORE_FORMAT, ("0"));
+            _textMeshCurrentScore = scoreBoard.Find(TRANSFORM_CURRENT_SCORE).GetComponent<TextMesh>();
+            _textMeshHighScore = scoreBoard.Find(TRANSFORM_HIGH_SCORE).GetComponent<TextMesh>();
+            _textMeshHighScore.text = string.Format(HIGH_SCORE_FORMAT, "0");
             _textMeshCurrentScore.text = string.Format(CURRENT_SCORE_FORMAT, Director.CurrentScore.ToString());
 
             _basketPoint = GameObject.Find(TRANSFORM_BASKET_POINT).transform;
@@ -647,9 +646,7 @@ namespace Assets.Code.Controllers
                 _currentBall.gameObject.SetActive(false);
                 _currentBall.rigidbody.isKinematic = false;
                 _currentBall.gameObject.SetActive(true);
-                float adjustedFlickMagnitude;
-
-                adjustedFlickMagnitude = InputManager.FlickVelocity.y;
+                var adjustedFlickMagnitude = InputManager.FlickVelocity.y;
                
                 if (ShowShowParameters)
                 {

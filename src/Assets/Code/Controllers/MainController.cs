@@ -5,7 +5,6 @@ using Mowbol.Unity.Core.Director;
 using Mowbol.Unity.UI;
 using Assets.Code.DataAccess;
 using Mowbol.Unity.InputManagement;
-using Assets.Code.Controllers;
 
 namespace Assets.Code.Controllers
 {
@@ -64,7 +63,7 @@ namespace Assets.Code.Controllers
 
             Button[BUTTON_GET_YOUR_OWN].OnClick = () =>
             {
-            	ResetCamera();
+                ResetCamera();
                 _pathController.Stop();
                 AudioManager.Play(Sound.Bounce2.ToString(), true, false, 0.5f);
                 DirectorBase.Navigation.GoToView(PANEL_GET_YOUR_OWN);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -72,12 +71,10 @@ namespace Assets.Code.Controllers
 
             pathTransforms = pathTransforms.OrderBy(x => x.NodeID).ToList();
             var lastPathNode = pathTransforms[0];
-            var index = 0;
             foreach (PathNodeController pathTransform in pathTransforms)
             {
                 Gizmos.DrawLine(lastPathNode.transform.position, pathTransform.transform.position);
                 lastPathNode = pathTransform;
-                index++;
             }
         }
 
